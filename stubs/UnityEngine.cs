@@ -125,7 +125,7 @@ namespace UnityEngine
             while (calls.Count > 0)
             {
                 var call = calls.MinBy(c => c.due);
-                if (call.due > now + 1e-6) break;
+                if (call.due > now + 1e-6) break; // not due yet, allowing for rounding of frame lengths
                 calls.Remove(call);
                 if (call.repeat > 0) calls.Add((call.target, call.method, call.due + call.repeat, call.repeat));
                 GameObject.Call(call.target, call.method);
