@@ -74,9 +74,8 @@ public static class Host
             manager.SpwanPlayer = Points();
             manager.Levels = levels = Levels();
         }
-        foreach (var message in new[] { "Awake", "Start" })
-            foreach (var obj in GameObject.scene.ToList())
-                obj.SendMessage(message);
+        Broadcast("Awake");
+        Broadcast("Start");
         Frame(0);
     }
 
@@ -84,8 +83,13 @@ public static class Host
     static void Frame(float seconds)
     {
         Time.Advance(seconds);
+        Broadcast("Update");
+    }
+
+    static void Broadcast(string message)
+    {
         foreach (var obj in GameObject.scene.ToList())
-            obj.SendMessage("Update");
+            obj.SendMessage(message);
     }
 
     /// <summary>Runs one command; false when the run ends.</summary>

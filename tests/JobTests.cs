@@ -14,7 +14,7 @@ public class JobTests
     static GameManager Bike => Object.FindObjectOfType<GameManager>();
     static GameManagerScriptForSniper Sniper => Object.FindObjectOfType<GameManagerScriptForSniper>();
 
-    /// <summary>Sets the level and ulevels, loads the scene as the example does; returns what it printed.</summary>
+    /// <summary>Sets the level and ulevels, loads the scene as the example does; returns all the test printed so far.</summary>
     string Load(string scene, int level, int ulevels = 0)
     {
         Console.SetOut(printed);
