@@ -52,6 +52,7 @@ public class CollectingRings : MonoBehaviour
                     PlayerPrefs.SetInt("ulevels", PlayerPrefs.GetInt("ulevels") + 1);
                 }
                 manager.completepanel.SetActive(true);
+                manager.CancelInvoke("CalculateTime");
                 // Invoke runs on scaled time, so the bike freezes 2 seconds after the panel
                 // appears.
                 Invoke("levelComplete", 2f);

@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour
         timetext.text = time + "" ;
 
         // Setting timeScale to 0 also halts CalculateTime, so time stays where it reached.
-        if (time <= 0)
+        if (time <= 0 && !failedpanel.activeSelf)
         {
             // Even levels use Unity Ads and odd levels use AdMob, the same split as on ring
             // completion.

@@ -82,6 +82,8 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Time.Schedule(this, methodName, time, repeatRate);
+
+        public void CancelInvoke(string methodName) => Time.Cancel(this, methodName);
     }
 
     public class Collider : Component { }
@@ -116,6 +118,9 @@ namespace UnityEngine
             calls.Add((target, method, now + delay, repeat));
 
         internal static void Clear() => calls.Clear();
+
+        internal static void Cancel(Component target, string method) =>
+            calls.RemoveAll(c => c.target == target && c.method == method);
 
         /// <summary>The host's clock: moves game time on by seconds x timeScale and runs the
         /// Invoke and InvokeRepeating calls that fall due.</summary>

@@ -66,7 +66,7 @@ public class JobTests
         Assert.Equal(99, GameManager.time);
         Do("98.8");
         Assert.False(Bike.failedpanel.activeSelf);
-        Assert.Contains(AdMobAd, Do("0.2"));
+        Assert.Equal(AdMobAd + "\n", Do("0.2", "1")); // one ad, not one a frame
         Assert.Equal("0", Bike.timetext.text);
         Assert.True(Bike.failedpanel.activeSelf);
         Assert.Equal(0, Time.timeScale);
