@@ -44,7 +44,7 @@ public class CollectingRings : MonoBehaviour
                 {
                     AdmobScript.instance.showInterstitial();
                 }
-                manager.counter = 0 ;
+                manager.counter = 0;
                 // This unlocks only when playing the highest unlocked level, so replays leave
                 // ulevels unchanged.
                 if (PlayerPrefs.GetInt("level") >= PlayerPrefs.GetInt("ulevels"))

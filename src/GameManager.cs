@@ -15,8 +15,14 @@ public class GameManager : MonoBehaviour
     public GameObject pausepanel;
     public GameObject GameCompletePanel;
     public GameObject loading;
-    public GameObject Bike;    public Text scoretext;    public Text cointext;    public Text timetext;
-    public int totalcoins;    public GameObject[] SpawnPoints;    public GameObject[] Levels;    // Start is called before the first frame update
+    public GameObject Bike;
+    public Text scoretext;
+    public Text cointext;
+    public Text timetext;
+    public int totalcoins;
+    public GameObject[] SpawnPoints;
+    public GameObject[] Levels;
+    // Start is called before the first frame update
     void Start()
     {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -53,11 +59,11 @@ public class GameManager : MonoBehaviour
                 break;
             case 4:
                 counter = 14;
-                time = 120 ;
+                time = 120;
                 break;
             case 5:
                 counter = 15;
-                time = 120 ;
+                time = 120;
                 break;
             case 6:
                 counter = 16;
@@ -96,12 +102,13 @@ public class GameManager : MonoBehaviour
                 time = 200;
                 break;
         }
-    }    // Update is called once per frame
+    }
+    // Update is called once per frame
     void Update()
     {
         scoretext.text = counter + "  ";
         cointext.text = totalcoins + "  ";
-        timetext.text = time + "" ;
+        timetext.text = time + "";
 
         // Setting timeScale to 0 also halts CalculateTime, so time stays where it reached.
         if (time <= 0 && !failedpanel.activeSelf)
@@ -116,7 +123,7 @@ public class GameManager : MonoBehaviour
             {
                 AdmobScript.instance.showInterstitial();
             }
-            timetext.text = 0 + "" ;
+            timetext.text = 0 + "";
             failedpanel.SetActive(true);
             Time.timeScale = 0;
         }
@@ -171,6 +178,5 @@ public class GameManager : MonoBehaviour
     public void CalculateTime()
     {
         time -= 1;
-        
     }
 }

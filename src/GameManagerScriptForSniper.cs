@@ -24,8 +24,8 @@ public class GameManagerScriptForSniper : MonoBehaviour
         AdmobScript.Hidee();
         // Check keeps the level read at start.
         Check = PlayerPrefs.GetInt("level");
-            Player.transform.position = SpwanPlayer[PlayerPrefs.GetInt("level")].transform.position;
-            Player.transform.rotation = SpwanPlayer[PlayerPrefs.GetInt("level")].transform.rotation;
+        Player.transform.position = SpwanPlayer[PlayerPrefs.GetInt("level")].transform.position;
+        Player.transform.rotation = SpwanPlayer[PlayerPrefs.GetInt("level")].transform.rotation;
         Levels[PlayerPrefs.GetInt("level")].SetActive(true);
         // CheckPoint count per level. Levels 12 and 14 have 4, and levels past 14 keep the
         // Inspector value.
@@ -94,7 +94,7 @@ public class GameManagerScriptForSniper : MonoBehaviour
     public void Home()
     {
         // Even levels show Chartboost and odd levels show Unity Ads.
-        if (PlayerPrefs.GetInt("level")%2 == 0)
+        if (PlayerPrefs.GetInt("level") % 2 == 0)
         {
             Chartboost.showInterstitial(CBLocation.Default);
         }
@@ -122,9 +122,9 @@ public class GameManagerScriptForSniper : MonoBehaviour
         // Unlike ring mode, ulevels rises on every Next, even when an older level is replayed.
         PlayerPrefs.SetInt("ulevels", PlayerPrefs.GetInt("ulevels") + 1);
         SceneManager.LoadScene("loading");
-    }    // Update is called once per frame
+    }
+    // Update is called once per frame
     void Update()
     {
-        
     }
 }

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 public class ManuManager : MonoBehaviour
 {
     public AudioClip Click;
-    public GameObject loading;    // Start is called before the first frame update
+    public GameObject loading;
+    // Start is called before the first frame update
     void Start()
     {
         // Leaving a paused, failed or finished level keeps timeScale at 0, so it is restored here.
@@ -36,6 +37,5 @@ public class ManuManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        
     }
 }
