@@ -1,4 +1,4 @@
-// The start: does the engine's part and no more. It builds a scene as the editor would have wired it,
+// Example host: does the engine's part and no more. It builds a scene as the editor would have wired it,
 // calls Awake and Start, plays frames, delivers the bike's triggers and the buttons' presses, and loads
 // the scenes that the scripts ask for. Usage: dotnet run --project example -- SCENE [LEVEL]
 using System;

@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // One class, so the tests, which share PlayerPrefs, timeScale and the scene, never run in parallel.
-public class JobTests
+public class GameTests
 {
     const string UnityAd = "ad: Unity Ads video", AdMobAd = "ad: AdMob interstitial";
     readonly StringWriter printed = new StringWriter();
